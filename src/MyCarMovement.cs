@@ -240,6 +240,13 @@ public class MyCarMovement : MonoBehaviour {
 		
 	}
 
+	void OnTriggerEnter(Collider other)
+	{
+		// Entering a road tile asks PathGeneration for the next one.
+		if(other.gameObject.tag == "Path")
+			test.check = true;
+	}
+
 	IEnumerator wait()
 	{
 		yield return new WaitForSeconds(0.5f);

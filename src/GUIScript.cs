@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GUIScript : MonoBehaviour {
+
+	public float blastScore;
+}
