@@ -148,12 +148,20 @@ namespace UnityEngine {
 						f (m);
 		}
 
+		// Once, when the object is first active: what was made active during Start wakes before its own Start.
+		static void Awake (MonoBehaviour m) {
+			if (!m.awoken) {
+				m.awoken = true;
+				m.Call ("Awake");
+			}
+		}
+
 		public static void Step (float deltaTime) {
 			Time.deltaTime = deltaTime * Time.timeScale;
 			time += Time.deltaTime;
-			Each (m => { if (!m.awoken) { m.awoken = true; m.Call ("Awake"); } });
+			Each (Awake);
 			Each (m => {
-				if (!m.awoken) { m.awoken = true; m.Call ("Awake"); }
+				Awake (m);
 				if (m.enabled && !m.started) { m.started = true; m.Call ("Start"); }
 			});
 			Each (m => { if (m.enabled && m.started) m.Call ("Update"); });
