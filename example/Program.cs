@@ -50,8 +50,7 @@ public static class Host {
 		case "click": GUI.click = (float.Parse (w[1]), float.Parse (w[2])); break;
 		case "pref": PlayerPrefs.SetInt (w[1], int.Parse (w[2])); break;
 		case "hit" or "touch":
-			var target = car ? Engine.objects.Where (o => o.activeInHierarchy && o.tag == w[1])
-				.OrderBy (o => Vector3.Distance (o.transform.position, car.transform.position)).FirstOrDefault () : null;
+			var target = car ? Tagged (w[1]).OrderBy (o => Vector3.Distance (o.transform.position, car.transform.position)).FirstOrDefault () : null;
 			if (!target)
 				throw new ArgumentException ("no car or no object tagged " + w[1]);
 			if (w[0] == "hit")
@@ -168,7 +167,8 @@ public static class Host {
 		Make ("RightWall", "RightSideWall", 45);
 	}
 
-	static int Count (string tag) => Engine.objects.Count (o => o.activeInHierarchy && o.tag == tag);
+	// The active objects with that tag, in the order they were made.
+	public static GameObject[] Tagged (string tag) => Engine.objects.Where (o => o.activeInHierarchy && o.tag == tag).ToArray ();
 
 	static void Show () {
 		if (scene == "Game" && GameObject.Find ("Player") is { } car) {
@@ -177,8 +177,8 @@ public static class Host {
 			var audio = car.GetComponent<AudioSource> ();
 			Console.WriteLine ($"car x={car.transform.position.x:0.##} z={car.transform.position.z:0.##} CarSpeed={movement.CarSpeed:0.##} race={movement.race:0.#}"
 				+ $" coinsCount={coins.coinsCount} boost={coins.boost} colStop={movement.colStop} shown={car.GetComponent<MeshRenderer> ().enabled}");
-			Console.WriteLine ($"road: {Count ("Path")} tiles to z={GameObject.Find ("GeneralScripts").GetComponent<PathGeneration> ().currentStraightTile.transform.position.z:0.#},"
-				+ $" {Count ("Coin")} coins, {Count ("NOS")} pickups; traffic left: {Count ("Enemy")}");
+			Console.WriteLine ($"road: {Tagged ("Path").Length} tiles to z={GameObject.Find ("GeneralScripts").GetComponent<PathGeneration> ().currentStraightTile.transform.position.z:0.#},"
+				+ $" {Tagged ("Coin").Length} coins, {Tagged ("NOS").Length} pickups; traffic left: {Tagged ("Enemy").Length}");
 			Console.WriteLine ($"panel: {(GameObject.Find ("GameOverPanel") ? "GameOverPanel" : "GamePlayPanel")}; camera {GameObject.Find ("Camera").transform.position};"
 				+ $" audio enabled={audio.enabled} clip={audio.clip?.name ?? "none"} playing={audio.isPlaying}");
 			if (movement.colStop)

@@ -17,7 +17,6 @@ public class GameTests {
 	static GameObject Car => GameObject.Find ("Player");
 	static MyCarMovement Movement => Car.GetComponent<MyCarMovement> ();
 	static PathGeneration Path => GameObject.Find ("GeneralScripts").GetComponent<PathGeneration> ();
-	static GameObject[] Tagged (string tag) => Engine.objects.Where (o => o.activeInHierarchy && o.tag == tag).ToArray ();
 	static float Volume (string name) => GameObject.Find (name).GetComponent<AudioSource> ().volume;
 
 	[Fact]
@@ -55,13 +54,13 @@ public class GameTests {
 	public void CrashStopsAndHidesCarSavesScoreAndShowsGameOverAfterHalfSecond () {
 		Play ("load Game", "touch Path", "touch Coin", "touch Coin", "frames 62");
 		Path.GetComponent<GUIScript> ().blastScore = 7;
-		var traffic = Tagged ("Enemy").Length;
+		var traffic = Host.Tagged ("Enemy").Length;
 		var distance = (int)(MathF.Round (Movement.currentPosition.z) / 5);
 		Play ("hit Enemy");
 		Assert.True (Movement.colStop);
 		Assert.Equal (0, Movement.CarSpeed);
 		Assert.False (Car.GetComponent<MeshRenderer> ().enabled);
-		Assert.Equal (traffic - 1, Tagged ("Enemy").Length);
+		Assert.Equal (traffic - 1, Host.Tagged ("Enemy").Length);
 		Assert.Equal (distance, PlayerPrefs.GetFloat ("Distance"));
 		Assert.Equal (2, PlayerPrefs.GetFloat ("Coins"));
 		Assert.Equal (distance + 2 * 5 + 7, PlayerPrefs.GetFloat ("Score"));
@@ -91,17 +90,17 @@ public class GameTests {
 	[Fact]
 	public void CoinIsCountedAndRemovedAndNosBoostDrivesAtFiveHundredThroughEnemies () {
 		Play ("load Game", "touch Path");
-		var coins = Tagged ("Coin").Length;
+		var coins = Host.Tagged ("Coin").Length;
 		Play ("touch Coin");
 		Assert.Equal (1, Car.GetComponent<CoinCollection> ().coinsCount);
-		Assert.Equal (coins - 1, Tagged ("Coin").Length);
-		for (int i = 0; i < 200 && Tagged ("NOS").Length == 0; i++)
+		Assert.Equal (coins - 1, Host.Tagged ("Coin").Length);
+		for (int i = 0; i < 200 && Host.Tagged ("NOS").Length == 0; i++)
 			Play ("touch Path");
-		var traffic = Tagged ("Enemy").Length;
+		var traffic = Host.Tagged ("Enemy").Length;
 		Play ("touch NOS", "hit Enemy");
 		Assert.Equal (500, Movement.CarSpeed);
 		Assert.False (Movement.colStop);
-		Assert.Equal (traffic, Tagged ("Enemy").Length);
+		Assert.Equal (traffic, Host.Tagged ("Enemy").Length);
 		Play ("frames 250");
 		Assert.False (Car.GetComponent<CoinCollection> ().boost);
 		Assert.True (Movement.CarSpeed < 500);
@@ -115,15 +114,15 @@ public class GameTests {
 		Assert.True (Path.car3.activeSelf && !Path.car1.activeSelf && !Path.car2.activeSelf);
 		Assert.Same (Path.car3, Car);
 		for (int i = 1; i <= 30; i++) {
-			var pickups = Tagged ("NOS").Length;
+			var pickups = Host.Tagged ("NOS").Length;
 			Play ("touch Path");
 			var tile = Path.currentStraightTile;
 			Assert.Equal (299.8 * i, tile.transform.position.z, 0.01);
-			var coins = Tagged ("Coin").Where (c => c.transform.position.z >= tile.transform.position.z).ToArray ();
+			var coins = Host.Tagged ("Coin").Where (c => c.transform.position.z >= tile.transform.position.z).ToArray ();
 			var (x, count) = layout[tile.name.Replace ("(Clone)", "")];
 			Assert.Equal (count, coins.Length);
 			Assert.All (coins, c => Assert.Equal (x, c.transform.position.x));
-			Assert.All (Tagged ("NOS").Skip (pickups), p => Assert.True (p.transform.position.z >= tile.transform.position.z + 500));
+			Assert.All (Host.Tagged ("NOS").Skip (pickups), p => Assert.True (p.transform.position.z >= tile.transform.position.z + 500));
 		}
 	}
 
@@ -132,15 +131,15 @@ public class GameTests {
 		Play ("load Game");
 		var ahead = Engine.objects.Select (o => o.GetComponent<ObjectsMovement> ()).Where (m => m != null).ToArray ();
 		var oncoming = Engine.objects.Select (o => o.GetComponent<OppositeMovement> ()).Where (m => m != null).ToArray ();
-		var z = Tagged ("Enemy").Select (o => o.transform.position.z).ToArray ();
+		var z = Host.Tagged ("Enemy").Select (o => o.transform.position.z).ToArray ();
 		Play ("frames 50");
 		Assert.All (ahead, m => Assert.InRange (m.speed, 1, 8));
 		var speeds = ahead.Select (m => m.speed).Concat (oncoming.Select (m => m.speed)).ToArray ();
-		Assert.All (Tagged ("Enemy").Select ((o, i) => o.transform.position.z - z[i] - speeds[i]), d => Assert.InRange (d, -0.01f, 0.01f));
+		Assert.All (Host.Tagged ("Enemy").Select ((o, i) => o.transform.position.z - z[i] - speeds[i]), d => Assert.InRange (d, -0.01f, 0.01f));
 		Play ("hit Enemy");
-		z = Tagged ("Enemy").Select (o => o.transform.position.z).ToArray ();
+		z = Host.Tagged ("Enemy").Select (o => o.transform.position.z).ToArray ();
 		Play ("frames 20");
-		Assert.Equal (z, Tagged ("Enemy").Select (o => o.transform.position.z));
+		Assert.Equal (z, Host.Tagged ("Enemy").Select (o => o.transform.position.z));
 	}
 
 	[Fact]
