@@ -11,6 +11,9 @@ public class MusicSliderControl : MonoBehaviour {
 	void Awake()
 	{
 		optionsButtonClicked = false;
+		// The slider starts at the saved volume (full when none is saved), so Update doesn't save its
+		// default over it.
+		MusicSlider.value = PlayerPrefs.GetFloat ("MusicCurrentVolume", 1);
 		// The music player may not exist yet when this runs; Update keeps searching for it until
 		// found.
 		bgMusicPlayer = GameObject.FindGameObjectWithTag ("bgMusicPlayer");

@@ -4,8 +4,8 @@ public class Musiccontrol : MonoBehaviour {
 	public float MusicControl;
 	// Use this for initialization
 	void Awake () {
-		// GetFloat returns 0 when the key was never saved, so a first run starts with music muted.
-		MusicControl = PlayerPrefs.GetFloat("MusicCurrentVolume"); 
+		// A volume that was never saved counts as full, so a first run plays the music.
+		MusicControl = PlayerPrefs.GetFloat("MusicCurrentVolume", 1); 
 		audio.volume= MusicControl; 
 
 	}
@@ -15,7 +15,7 @@ public class Musiccontrol : MonoBehaviour {
 	  }
 	void Update () {
 		// Re-read each frame so changes made by the music slider apply at once.
-		MusicControl = PlayerPrefs.GetFloat ("MusicCurrentVolume");
+		MusicControl = PlayerPrefs.GetFloat ("MusicCurrentVolume", 1);
 		audio.volume = MusicControl;
 
 			

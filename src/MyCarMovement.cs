@@ -101,7 +101,9 @@ public class MyCarMovement : MonoBehaviour {
 			{
 				race = 100;
 			}
-			audio.PlayOneShot(nosSound);
+			// The boost sound starts once a press, not every frame; releasing stops it.
+			if(Input.GetMouseButtonDown(0))
+				audio.PlayOneShot(nosSound);
 			nos.SetActive (true);
 			
 		}
@@ -221,8 +223,10 @@ public class MyCarMovement : MonoBehaviour {
 		if(col.gameObject.tag == "LeftSideWall")
 		{
 			shakeCamera.shake = 0.3f;
-			// Hitting a side wall drops the ramp back to 50 instead of stopping.
-			increasingSpeed = 50;
+			// Hitting a side wall drops the ramp back to 50 instead of stopping; a crashed car stays
+			// stopped.
+			if(!colStop)
+				increasingSpeed = 50;
 			transform.Translate (0, 0, 0);
 			transform.Rotate (0, 0, 0);
 			audio.PlayOneShot(clampsound);
@@ -231,7 +235,8 @@ public class MyCarMovement : MonoBehaviour {
 		if(col.gameObject.tag == "RightSideWall")
 		{
 			shakeCamera.shake = 0.3f;
-			increasingSpeed = 50;
+			if(!colStop)
+				increasingSpeed = 50;
 			transform.Translate (0, 0, 0);
 			transform.Rotate (0, 0, 0);
 			audio.PlayOneShot(clampsound);

@@ -5,14 +5,14 @@ public class SoundControl : MonoBehaviour {
 	// Use this for initialization
 	
 	void Awake () {
-		// Defaults to 0 when never saved, so effects start muted on first run.
-		soundControl = PlayerPrefs.GetFloat ("SoundCurrentVolume");
+		// Full when never saved, so effects play on first run.
+		soundControl = PlayerPrefs.GetFloat ("SoundCurrentVolume", 1);
 		audio.volume = soundControl;
 
 	}
 	void Update () {
 		// Re-read each frame so slider changes apply at once.
-		soundControl = PlayerPrefs.GetFloat ("SoundCurrentVolume");
+		soundControl = PlayerPrefs.GetFloat ("SoundCurrentVolume", 1);
 		audio.volume = soundControl;
 	}
 }

@@ -7,7 +7,7 @@ public class SoundControlSlider : MonoBehaviour {
     // Use this for initialization
     void Awake()
     {
-        audio.volume = PlayerPrefs.GetFloat("SoundCurrentVolume");
+        audio.volume = PlayerPrefs.GetFloat("SoundCurrentVolume", 1);
         // The slider is set from the saved value before any change event can overwrite it.
         SoundSlider.value = audio.volume;
     }

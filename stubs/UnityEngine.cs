@@ -229,18 +229,20 @@ namespace UnityEngine {
 
 	public enum KeyCode { LeftArrow, RightArrow, Escape }
 
-	// What the device gives: the start sets it; a release and a key press last one frame.
+	// What the device gives: the start sets it; a touch, a release and a key press last one frame.
 	public static class Input {
 		public static Vector3 acceleration;
-		static bool held, released;
+		static bool held, touched, released;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode> (), pressed = new HashSet<KeyCode> ();
 
 		public static bool GetMouseButton (int button) => button == 0 && held;
+		public static bool GetMouseButtonDown (int button) => button == 0 && touched;
 		public static bool GetMouseButtonUp (int button) => button == 0 && released;
 		public static bool GetKey (KeyCode key) => keys.Contains (key);
 		public static bool GetKeyDown (KeyCode key) => pressed.Contains (key);
 
 		public static void SetMouse (bool down) {
+			touched |= !held && down;
 			released |= held && !down;
 			held = down;
 		}
@@ -253,7 +255,7 @@ namespace UnityEngine {
 		}
 
 		internal static void EndFrame () {
-			released = false;
+			touched = released = false;
 			pressed.Clear ();
 		}
 	}
@@ -265,6 +267,7 @@ namespace UnityEngine {
 		public static int GetInt (string key) => ints.GetValueOrDefault (key);
 		public static void SetInt (string key, int value) => ints[key] = value;
 		public static float GetFloat (string key) => floats.GetValueOrDefault (key);
+		public static float GetFloat (string key, float defaultValue) => floats.GetValueOrDefault (key, defaultValue);
 		public static void SetFloat (string key, float value) => floats[key] = value;
 
 		public static void DeleteAll () {

@@ -28,6 +28,9 @@ public class GameTests {
 		Assert.Equal (301, Movement.CarSpeed, 3);
 		Assert.True (Movement.nos.activeSelf);
 		Assert.Equal ("nos", Car.GetComponent<AudioSource> ().clip.name);
+		Car.GetComponent<AudioSource> ().clip = null;
+		Play ("frames 1");
+		Assert.Null (Car.GetComponent<AudioSource> ().clip);
 		Play ("release");
 		Assert.Equal (0, Movement.race);
 		Assert.False (Movement.nos.activeSelf);
@@ -159,18 +162,20 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void MusicSliderSetsMusicVolumeMutedWhileNothingIsSaved () {
+	public void MusicSliderSetsMusicVolumeFullWhileNothingIsSavedAndKeptOnReload () {
 		Play ("load MainMenu");
-		Assert.Equal (0, Volume ("bgMusicPlayer"));
+		Assert.Equal (1, Volume ("bgMusicPlayer"));
 		Play ("slider music 0.4");
 		Assert.Equal (0.4f, Volume ("bgMusicPlayer"));
 		Assert.Equal (0.4f, PlayerPrefs.GetFloat ("MusicCurrentVolume"));
+		Play ("load MainMenu");
+		Assert.Equal (0.4f, Volume ("bgMusicPlayer"));
 	}
 
 	[Fact]
-	public void SoundSliderSetsItsSourceAndEffectsFollowMutedWhileNothingIsSaved () {
+	public void SoundSliderSetsItsSourceAndEffectsFollowFullWhileNothingIsSaved () {
 		Play ("load MainMenu");
-		Assert.Equal (0, Volume ("Effects"));
+		Assert.Equal (1, Volume ("Effects"));
 		Play ("slider sound 0.6");
 		Assert.Equal (0.6f, Volume ("SoundSlider"));
 		Assert.Equal (0.6f, PlayerPrefs.GetFloat ("SoundCurrentVolume"));
