@@ -266,8 +266,7 @@ namespace UnityEngine {
 		static Dictionary<string, float> floats = new Dictionary<string, float> ();
 		public static int GetInt (string key) => ints.GetValueOrDefault (key);
 		public static void SetInt (string key, int value) => ints[key] = value;
-		public static float GetFloat (string key) => floats.GetValueOrDefault (key);
-		public static float GetFloat (string key, float defaultValue) => floats.GetValueOrDefault (key, defaultValue);
+		public static float GetFloat (string key, float defaultValue = 0) => floats.GetValueOrDefault (key, defaultValue);
 		public static void SetFloat (string key, float value) => floats[key] = value;
 
 		public static void DeleteAll () {
