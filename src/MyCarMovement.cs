@@ -30,7 +30,7 @@ public class MyCarMovement : MonoBehaviour {
 	
 
 
-	private GUIScript es;
+	private GUIScript guiScript;
 	
 	public Vector3 NOSstartPosition;
 	public Vector3 NOSfinishPosition;
@@ -47,7 +47,7 @@ public class MyCarMovement : MonoBehaviour {
 
 	public GameObject GamePlayPanel;
 
-	private PathGeneration test;
+	private PathGeneration pathGeneration;
 
 	private cameratranslate cam;
 
@@ -64,8 +64,8 @@ public class MyCarMovement : MonoBehaviour {
 		else
 			GetComponent<AudioSource>().enabled = true;
 
-		es = (GameObject.Find ("GeneralScripts")).GetComponent<GUIScript> ();
-		test = (GameObject.Find ("GeneralScripts")).GetComponent<PathGeneration> ();
+		guiScript = (GameObject.Find ("GeneralScripts")).GetComponent<GUIScript> ();
+		pathGeneration = (GameObject.Find ("GeneralScripts")).GetComponent<PathGeneration> ();
 		
 		shakeCamera = (GameObject.Find ("Camera")).GetComponent<CameraShake> ();
 		
@@ -146,11 +146,11 @@ public class MyCarMovement : MonoBehaviour {
 				dir.Normalize();
 			dir *= Time.deltaTime;
 
-			Vector3 dirr = transform.position;
+			Vector3 clampedPosition = transform.position;
 			// Clamp is applied before this frame's sideways move, so the car can sit up to one
 			// step past minX or maxX until next frame.
-			dirr.x = Mathf.Clamp(dirr.x, minX, maxX);
-			transform.position = dirr;
+			clampedPosition.x = Mathf.Clamp(clampedPosition.x, minX, maxX);
+			transform.position = clampedPosition;
 
 			transform.Translate(dir * CarSpeed);
 			
@@ -208,8 +208,7 @@ public class MyCarMovement : MonoBehaviour {
 			
 			// Score = distance + 5 per coin + blastScore; (newdist / 5) * 5 equals newdist.
 			// Example: 24 + 3 coins*5 + 10 = 49.
-			float TotalScore = Mathf.Round(((newdist / 5) * 5 + (nosBoost.coinsCount * 5) + es.blastScore));
-			TotalScore = (int )(TotalScore);
+			float TotalScore = Mathf.Round(((newdist / 5) * 5 + (nosBoost.coinsCount * 5) + guiScript.blastScore));
 			
 			PlayerPrefs.SetFloat("Score", TotalScore);
 			PlayerPrefs.SetFloat ("Distance", newdist);
@@ -249,7 +248,7 @@ public class MyCarMovement : MonoBehaviour {
 	{
 		// Entering a road tile asks PathGeneration for the next one.
 		if(other.gameObject.tag == "Path")
-			test.check = true;
+			pathGeneration.check = true;
 	}
 
 	IEnumerator wait()
