@@ -13,10 +13,6 @@ public class PathGeneration : MonoBehaviour {
 	public GameObject Tile_5;
 	public GameObject Tile_6;
 
-	private GameObject coinsClone;
-	private GameObject pickup1Clone;
-	private GameObject pickup2Clone;
-
 
 
 	private MyCarMovement car;
@@ -72,11 +68,9 @@ public class PathGeneration : MonoBehaviour {
 			if(choice >= 0 && choice < 10)
 			{
 				
-				GameObject straightTile_check = (GameObject)Instantiate (straightTile, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
 				// The newest tile becomes the anchor for the next one, so the road only grows
 				// forward.
-				currentStraightTile = straightTile_check;
+				currentStraightTile = (GameObject)Instantiate (straightTile, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 4 ; i++)
 				{
@@ -84,7 +78,7 @@ public class PathGeneration : MonoBehaviour {
 					// Coins are placed 10 units apart starting at the tile origin; x and count are
 					// fixed per tile type to match its layout.
 					pos = new Vector3(-36f, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
@@ -93,91 +87,79 @@ public class PathGeneration : MonoBehaviour {
 			{
 				
 				
-				GameObject Tile_1_check = (GameObject)Instantiate (Tile_1, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_1_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_1, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				// This tile starts at i = 1, so its first coin sits 10 units into the tile.
 				for(int i = 1; i < 5 ; i++)
 				{
 					
 					pos = new Vector3(15, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
 			}
 			if(choice >= 20 && choice < 30)
 			{
-				GameObject Tile_2_check = (GameObject)Instantiate (Tile_2, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_2_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_2, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 3 ; i++)
 				{
 					
 					pos = new Vector3(0, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
 			}
 			if(choice >= 30 && choice < 40)
 			{
-				GameObject Tile_3_check = (GameObject)Instantiate (Tile_3, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_3_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_3, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 10 ; i++)
 				{
 					
 					pos = new Vector3(-15, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
 			}
 			if(choice >= 40 && choice < 50)
 			{
-				GameObject Tile_4_check = (GameObject)Instantiate (Tile_4, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_4_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_4, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 4 ; i++)
 				{
 					
 					pos = new Vector3(34, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
 			}
 			if(choice >= 50 && choice < 60)
 			{
-				GameObject Tile_5_check = (GameObject)Instantiate (Tile_5, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_5_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_5, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 4 ; i++)
 				{
 					
 					pos = new Vector3(-20, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
 			}
 			if(choice >= 60 && choice < 70)
 			{
-				GameObject Tile_6_check = (GameObject)Instantiate (Tile_6, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation) ; 
-				
-				currentStraightTile = Tile_6_check;
+				currentStraightTile = (GameObject)Instantiate (Tile_6, currentStraightTile.transform.position + direction, currentStraightTile.transform.rotation);
 				
 				for(int i = 0; i < 5 ; i++)
 				{
 					
 					pos = new Vector3( 20, 4, (currentStraightTile.transform.position.z + (i * 10)));
-					coinsClone = (GameObject)Instantiate (coins, pos, Quaternion.identity);
+					Instantiate (coins, pos, Quaternion.identity);
 				}
 				
 				
@@ -192,7 +174,7 @@ public class PathGeneration : MonoBehaviour {
 					
 					pos = new Vector3 ( Random.Range (-35, 35), 4, Random.Range ( currentStraightTile.transform.position.z + 500, currentStraightTile.transform.position.z + 2000 ))  ;
 					
-					pickup1Clone = (GameObject)Instantiate (pickup1 , pos, Quaternion.identity) ;
+					Instantiate (pickup1 , pos, Quaternion.identity) ;
 				}
 			}
 			
@@ -202,7 +184,7 @@ public class PathGeneration : MonoBehaviour {
 				{
 					pos = new Vector3 ( Random.Range (-35, 35), 4, Random.Range (currentStraightTile.transform.position.z + 5000, currentStraightTile.transform.position.z + 10000 ))  ;
 					
-					pickup2Clone = (GameObject)Instantiate (pickup2 , pos, Quaternion.identity) ;
+					Instantiate (pickup2 , pos, Quaternion.identity) ;
 				}
 				
 			}
