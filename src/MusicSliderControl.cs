@@ -40,8 +40,7 @@ public class MusicSliderControl : MonoBehaviour {
 				// The slider value is written to the source and saved every frame, so Musiccontrol
 				// picks up the same volume.
 				bgMusicSource.volume = this.gameObject.GetComponent<Slider>().value;
-				float MusicCurrentVolume = this.gameObject.GetComponent<Slider>().value;
-				PlayerPrefs.SetFloat("MusicCurrentVolume",MusicCurrentVolume);
+				PlayerPrefs.SetFloat("MusicCurrentVolume",this.gameObject.GetComponent<Slider>().value);
 			}
 		}
 		else
